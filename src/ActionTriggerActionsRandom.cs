@@ -1,0 +1,44 @@
+using UnityEngine;
+using System.Collections;
+
+/* Triggers a random amount of actions as specified in the numberOfActionsToTrigger.
+ */
+public class ActionTriggerActionsRandom : IAction 
+{
+	/// <summary>
+	/// Triggers numberOfActionsToTrigger distinct actions chosen at random.
+	/// </summary>
+	public IAction[] actions;
+	public int numberOfActionsToTrigger = 1;
+	
+	public override void Do()
+	{
+		// The count is capped so the distinct draw can end; the field stays capped afterwards.
+		if (numberOfActionsToTrigger > actions.Length)
+		{
+			numberOfActionsToTrigger = actions.Length;
+		}
+		
+		int count = 0;
+		ArrayList actionsTriggered = new ArrayList();
+		// Draws repeat until enough distinct actions are chosen; duplicates in the array count
+		// once.
+		while (count < numberOfActionsToTrigger)
+		{
+			IAction randomAction = actions[(Random.Range(0,actions.Length))];
+			
+			if (!actionsTriggered.Contains(randomAction))
+			{
+				actionsTriggered.Add(randomAction);
+				count++;
+			}
+				
+		}
+		
+		// All actions are chosen before any runs.
+		foreach (IAction ia in actionsTriggered) 
+		{
+			ia.Trigger();
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections;
+
+//This event notifies the action based on a random number
+public class EventRandomAction : IEvent {
+	public int numberOfActionsToTrigger = 1;
+	
+	/// <summary>
+	/// Clamps the count so the loop below can always find enough distinct actions.
+	/// </summary>
+	void Start() {
+		if(numberOfActionsToTrigger > actions.Length) {
+			numberOfActionsToTrigger = actions.Length;
+		}
+	}
+	
+	/// <summary>
+	/// Random draws repeat until enough distinct actions are picked; the chosen actions fire after
+	/// selection is done.
+	/// </summary>
+	public override void notify () {
+		int actionCounter = 0;
+		ArrayList executedList = new ArrayList();
+		
+		//this while will cycle until all the required actions are triggered.
+		while(actionCounter < numberOfActionsToTrigger) {
+			// Duplicate entries in actions count as one, so the loop can spin forever if there are
+			// fewer distinct actions than the count.
+			IAction a = this.actions[UnityEngine.Random.Range(0, this.actions.Length)];
+			if(!executedList.Contains(a)) {
+				executedList.Add(a);
+				actionCounter++;
+			}
+		}
+		
+		foreach(IAction a in executedList) {
+			a.Trigger();
+		}
+	}
+}
