@@ -32,6 +32,12 @@ public abstract class SceneTest
         return new GameObject(name).AddComponent<T>();
     }
 
+    /// <summary>Whether an active object of that name is in the scene.</summary>
+    protected static bool Shown(string name)
+    {
+        return Array.Exists(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == name);
+    }
+
     protected static Camera MainCamera()
     {
         Camera cam = Make<Camera>("Main Camera");
