@@ -33,10 +33,10 @@ public class ActionChangeScale : IAction {
         else
         {
             lerping = true;
+            // Each Do starts from fresh targets, one for each object found.
+            targetScales.Clear();
             foreach (GameObject t in transforms)
             {
-                // Targets are appended and never cleared. A second smooth Do makes index i read
-                // the previous run's entries.
                 targetScales.Add(t.transform.localScale * scaleMultiplier);
             }
             lerpTime = 0;

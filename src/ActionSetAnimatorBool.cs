@@ -22,15 +22,11 @@ public class ActionSetAnimatorBool : IAction
 
 	public override void Do()
 	{
-		// With toogle set, a call only flips the stored value and does not send it to the
-		// animator.
+		// With toogle set, a call flips the stored value before sending it to the animator.
 		if (toogle == true)
 		{
 			booleanValue = !booleanValue;
 		}
-		else
-		{
-			animator.SetBool(booleanName, booleanValue);
-		}
+		animator.SetBool(booleanName, booleanValue);
 	}
 }

@@ -25,8 +25,7 @@ public class Drag : MonoBehaviour
 	protected float posX;
 	
 	/// <summary>
-	/// These scale the pointer position; 0 fixes that screen axis at 0 instead of the current
-	/// position.
+	/// These scale the pointer's movement since the press; 0 holds that axis where it was.
 	/// </summary>
 	public int dragX = 1;
 	public int dragY = 1;
@@ -121,8 +120,7 @@ public class Drag : MonoBehaviour
 	{
 		if (! mobile && dragging == true && enabled == true && blocked == false)
 		{
-			// A dragX of 0 fixes x at screen 0, not at the starting point.
-			curScreenPoint = new Vector3(Input.mousePosition.x * dragX, Input.mousePosition.y * dragY, screenPoint.z);
+			curScreenPoint = new Vector3(screenPoint.x + (Input.mousePosition.x - screenPoint.x) * dragX, screenPoint.y + (Input.mousePosition.y - screenPoint.y) * dragY, screenPoint.z);
 			curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
 			transform.position = curPosition;
 		}
@@ -210,7 +208,7 @@ public class Drag : MonoBehaviour
 							
 							if(dragging == true && t.fingerId == touchID) 
 							{
-								curScreenPoint = new Vector3(t.position.x * dragX, t.position.y * dragY, screenPoint.z);
+								curScreenPoint = new Vector3(screenPoint.x + (t.position.x - screenPoint.x) * dragX, screenPoint.y + (t.position.y - screenPoint.y) * dragY, screenPoint.z);
 								curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
 								transform.position = curPosition;
 							}
@@ -222,7 +220,7 @@ public class Drag : MonoBehaviour
 							
 							if(dragging == true && t.fingerId == touchID) 
 							{
-								curScreenPoint = new Vector3(t.position.x * dragX, t.position.y * dragY, screenPoint.z);
+								curScreenPoint = new Vector3(screenPoint.x + (t.position.x - screenPoint.x) * dragX, screenPoint.y + (t.position.y - screenPoint.y) * dragY, screenPoint.z);
 								curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
 								transform.position = curPosition;
 							}

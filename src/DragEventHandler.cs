@@ -31,8 +31,8 @@ public class DragEventHandler : MonoBehaviour {
     protected float posX;
 
     /// <summary>
-    /// Multipliers on the pointer's screen position. A value of 0 pins that axis to the screen
-    /// edge, not to the object's position.
+    /// Multipliers on the pointer's movement since the press. A value of 0 holds that axis where
+    /// it was.
     /// </summary>
     public int dragX = 1;
     public int dragY = 1;
@@ -154,7 +154,7 @@ public class DragEventHandler : MonoBehaviour {
     {
         if (!mobile && Input.touchCount == 0 && dragging && enabled && !blocked)
         {
-            curScreenPoint = new Vector3(Input.mousePosition.x * dragX, Input.mousePosition.y * dragY, screenPoint.z);
+            curScreenPoint = new Vector3(screenPoint.x + (Input.mousePosition.x - screenPoint.x) * dragX, screenPoint.y + (Input.mousePosition.y - screenPoint.y) * dragY, screenPoint.z);
             curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
             transform.position = curPosition;
             OnDragMove(Input.mousePosition);
@@ -222,7 +222,7 @@ public class DragEventHandler : MonoBehaviour {
                                 {
                                     if (t.fingerId == touchID)
                                     {
-                                        curScreenPoint = new Vector3(t.position.x * dragX, t.position.y * dragY, screenPoint.z);
+                                        curScreenPoint = new Vector3(screenPoint.x + (t.position.x - screenPoint.x) * dragX, screenPoint.y + (t.position.y - screenPoint.y) * dragY, screenPoint.z);
                                         curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
                                         transform.position = curPosition;
                                         OnDragMove(t.position);
@@ -236,7 +236,7 @@ public class DragEventHandler : MonoBehaviour {
                                 {
                                     if (t.fingerId == touchID)
                                     {
-                                        curScreenPoint = new Vector3(t.position.x * dragX, t.position.y * dragY, screenPoint.z);
+                                        curScreenPoint = new Vector3(screenPoint.x + (t.position.x - screenPoint.x) * dragX, screenPoint.y + (t.position.y - screenPoint.y) * dragY, screenPoint.z);
                                         curPosition = cam.ScreenToWorldPoint(curScreenPoint) + offset;
                                         transform.position = curPosition;
                                         OnDragMove(t.position);

@@ -38,8 +38,8 @@ public class DragSliderConstrainer : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The checks compare the offset from the camera with minX..maxY, but the Lerp target is the
-	/// raw min or max value.
+	/// The checks compare the offset from the camera with minX..maxY, and the Lerp target is the
+	/// camera's position plus that limit.
 	/// </summary>
 	void Update()
 	{
@@ -63,25 +63,25 @@ public class DragSliderConstrainer : MonoBehaviour
 			myRigidBody.velocity = Vector3.zero;
 			// Each pass eases 40% of the way toward the limit per frame, so the object settles
 			// smoothly.
-			newPosition = new Vector3(Mathf.Lerp(newPosition.x, minX, 0.4f), newPosition.y, newPosition.z);
+			newPosition = new Vector3(Mathf.Lerp(newPosition.x, cam.transform.position.x + minX, 0.4f), newPosition.y, newPosition.z);
 			this.transform.position = newPosition;
 		}
 		
 		if(this.transform.position.x - cam.transform.position.x > maxX) {
 			myRigidBody.velocity = Vector3.zero;
-			newPosition = new Vector3(Mathf.Lerp(newPosition.x, maxX, 0.4f), newPosition.y, newPosition.z);
+			newPosition = new Vector3(Mathf.Lerp(newPosition.x, cam.transform.position.x + maxX, 0.4f), newPosition.y, newPosition.z);
 			this.transform.position = newPosition;
 		}
 		
 		if(this.transform.position.y - cam.transform.position.y < minY) {
 			myRigidBody.velocity = Vector3.zero;
-			newPosition = new Vector3(newPosition.x, Mathf.Lerp(newPosition.y, minY, 0.4f), newPosition.z);
+			newPosition = new Vector3(newPosition.x, Mathf.Lerp(newPosition.y, cam.transform.position.y + minY, 0.4f), newPosition.z);
 			this.transform.position = newPosition;
 		}
 		
 		if(this.transform.position.y - cam.transform.position.y > maxY) {
 			myRigidBody.velocity = Vector3.zero;
-			newPosition = new Vector3(newPosition.x, Mathf.Lerp(newPosition.y, maxY, 0.4f), newPosition.z);
+			newPosition = new Vector3(newPosition.x, Mathf.Lerp(newPosition.y, cam.transform.position.y + maxY, 0.4f), newPosition.z);
 			this.transform.position = newPosition;
 		}
 	}

@@ -33,10 +33,10 @@ public class EventLock : IEvent {
 				moved = true;
 			}
 
-			// This stays true on every frame after the time passes, so notify repeats each frame
-			// until release.
+			// Holding ends once it fires, so a long press fires once for each hold.
 			if(timer > unLockTime && !moved) {
 				notify();
+				holding = false;
 			}
 		}
 	}

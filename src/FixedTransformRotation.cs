@@ -6,7 +6,7 @@ public class FixedTransformRotation : MonoBehaviour {
 	public Vector3 fixedEulerAngles;
 	public bool autoOnEnable = true;
 
-	void Enable () {
+	void OnEnable () {
 		if(autoOnEnable){
 			fixedEulerAngles = transform.rotation.eulerAngles;
 		}

@@ -63,9 +63,7 @@ public class GestureEventHandler : MonoBehaviour {
                     {
                         if(OnDragEnd != null && dragEndOutsideBounds)
                         {
-                            // The end position is taken from the mouse position even on the touch
-                            // path.
-                            OnDragEnd(cam.ScreenToWorldPoint(Input.mousePosition));
+                            OnDragEnd(cam.ScreenToWorldPoint(t.position));
                         }
                         return;
                     }

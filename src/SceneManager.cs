@@ -42,7 +42,7 @@ public class SceneManager : MonoBehaviour
         transitionAnimator = GameObject.FindObjectOfType<TransitionController>().GetComponent<Animator>();
     }
 
-    void OnSceneWasLoaded()
+    void OnLevelWasLoaded()
     {
         transitionAnimator = GameObject.FindObjectOfType<TransitionController>().GetComponent<Animator>();
     }

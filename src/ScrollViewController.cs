@@ -11,7 +11,7 @@ public class ScrollViewController : MonoBehaviour {
 
 		if (centerOnChild != null){
 			if (centerOnChild.enabled){
-				centerOnChild.CenterOn(transform);
+				centerOnChild.CenterOn(bookmark);
 			}
 		}else if (panel != null && panel.clipping != UIDrawCall.Clipping.None){
 			UIScrollView scrollView = panel.GetComponent<UIScrollView>();
