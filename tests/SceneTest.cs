@@ -5,6 +5,14 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>An action that counts the times it ran.</summary>
+public class Counter : IAction
+{
+    public int count;
+
+    public override void Do() { count++; }
+}
+
 /// <summary>Each test starts from a cleared engine; a scene is a builder loaded as level 0.</summary>
 public abstract class SceneTest
 {
@@ -36,6 +44,32 @@ public abstract class SceneTest
     protected static bool Shown(string name)
     {
         return Array.Exists(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == name);
+    }
+
+    protected static Counter Count(IEvent e)
+    {
+        Counter counter = e.gameObject.AddComponent<Counter>();
+        e.actions = new IAction[] { counter };
+        return counter;
+    }
+
+    /// <summary>Moves the pointer to a screen point, sets the button and runs a frame.</summary>
+    protected static void Mouse(float x, float y, bool held)
+    {
+        Input.mousePosition = new Vector3(x, y, 0);
+        Input.SetMouseButton(held);
+        Frames(1);
+    }
+
+    protected static void Touches(params Touch[] touches)
+    {
+        Input.touches = touches;
+        Frames(1);
+    }
+
+    protected static Touch Finger(float x, float y, TouchPhase phase, int id = 0)
+    {
+        return new Touch { position = new Vector2(x, y), phase = phase, fingerId = id };
     }
 
     protected static Camera MainCamera()
