@@ -46,6 +46,11 @@ public abstract class SceneTest
         return Array.Exists(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == name);
     }
 
+    protected static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 1e-3f, expected + " != " + actual);
+    }
+
     protected static Counter Count(IEvent e)
     {
         Counter counter = e.gameObject.AddComponent<Counter>();
