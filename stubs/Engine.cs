@@ -40,7 +40,7 @@ namespace UnityEngine
         static int pendingAsyncFrame;
         static GameObject hovered, pressed;
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
         internal static float realTime;
 
         /// <summary>Called with the animator and the trigger name each time a trigger is set.</summary>
