@@ -7,7 +7,6 @@ namespace UnityEngine
     /// <summary>An orthographic camera looking along +z.</summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public Rect rect = new Rect(0, 0, 1, 1);
 
@@ -215,7 +214,6 @@ namespace UnityEngine
             if (Engine.TriggerSet != null) Engine.TriggerSet(this, name);
         }
 
-        public void ResetTrigger(string name) { parameters[name] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return Get<bool>(name); }
         public void SetInteger(string name, int value) { parameters[name] = value; }

@@ -81,7 +81,7 @@ public class SceneTests : SceneTest
 
     static Camera camera;
 
-    static void TransitionLevel(int level)
+    static void TransitionLevel()
     {
         camera = MainCamera();
         GameObject managerObject = new GameObject("TransitionManager");
@@ -99,13 +99,18 @@ public class SceneTests : SceneTest
         manager.transitionsOut = new Transition[] { lerpOut };
     }
 
+    static void StartTransitionLevels()
+    {
+        Engine.SetScene(0, TransitionLevel);
+        Engine.SetScene(1, TransitionLevel);
+        Engine.LoadLevel(0);
+        Frames(1);
+    }
+
     [Fact]
     public void TransitionManagerSlidesTheCamerasOutAndIn()
     {
-        Engine.SetScene(0, () => TransitionLevel(0));
-        Engine.SetScene(1, () => TransitionLevel(1));
-        Engine.LoadLevel(0);
-        Frames(1);
+        StartTransitionLevels();
         Camera oldCamera = camera;
         TransitionManager oldManager = UnityEngine.Object.FindObjectOfType<TransitionManager>();
         oldManager.loadLevel(1);
@@ -141,10 +146,7 @@ public class SceneTests : SceneTest
     [Fact]
     public void LoadSceneGoesThroughTheManagerOrTheLoadingObject()
     {
-        Engine.SetScene(0, () => TransitionLevel(0));
-        Engine.SetScene(1, () => TransitionLevel(1));
-        Engine.LoadLevel(0);
-        Frames(1);
+        StartTransitionLevels();
         UnityEngine.Object.FindObjectOfType<TransitionManager>().loadLevel(1);
         Frames(80);
         ActionLoadScene action = Make<ActionLoadScene>("Load");
