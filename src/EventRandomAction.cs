@@ -19,6 +19,10 @@ public class EventRandomAction : IEvent {
 	/// selection is done.
 	/// </summary>
 	public override void notify () {
+		if(blocked) {
+			return;
+		}
+		
 		int actionCounter = 0;
 		ArrayList executedList = new ArrayList();
 		

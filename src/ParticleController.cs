@@ -31,7 +31,7 @@ public class ParticleController : MonoBehaviour
     public UI2DSprite spriteRenderer;
     public List<Sprite> sprites;
 
-    void Start()
+    void Awake()
     {
         if (spriteRenderer == null)
         {

@@ -23,7 +23,7 @@ public class SoundQueue : MonoBehaviour {
 				action.PlaySound();
 
                 if (action != null && action.gameObject != null)
-                    yield return new WaitForSeconds(action.gameObject.GetComponent<AudioSource>().clip.length);
+                    yield return new WaitForSeconds(action.audioSource.clip.length);
 			}
 			
 			yield return null;

@@ -81,6 +81,17 @@ public class DuelTests : SceneTest
     }
 
     [Fact]
+    public void ParticleWithoutSpriteFieldTakesItsOwnSprite()
+    {
+        StartDuel(0);
+        game.player1.particleControllerPrefab.spriteRenderer = null;
+        RunUntil(() => game.player1.nameLabel.text.Length > 0, 60 * 10);
+        ParticleController[] particles = UnityEngine.Object.FindObjectsOfType<ParticleController>();
+        Assert.Equal(2, particles.Length);
+        Assert.All(particles, p => Assert.NotNull(p.GetComponent<UI2DSprite>().sprite2D));
+    }
+
+    [Fact]
     public void PlayersCountChoosesTheCpuSides()
     {
         foreach (int players in new[] { 0, 1, 2 })

@@ -484,6 +484,13 @@ public class SavedValueAndCompositionTests : SceneTest
         Frames(1);
         Assert.Equal(2, chainedCounter.count);
 
+        block.eventToBlock = random;
+        block.targetValue = true;
+        block.Do();
+        random.notify();
+        Frames(1);
+        Assert.Equal(2, picks[0].count + picks[1].count);
+
         ActionBlockDrag blockDrag = drag.gameObject.AddComponent<ActionBlockDrag>();
         blockDrag.Do();
         Assert.True(drag.Blocked);

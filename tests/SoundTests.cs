@@ -53,7 +53,14 @@ public class SoundTests : SceneTest
     public void QueuedSoundsPlayOneAfterAnother()
     {
         ActionPlaySound first = null, second = null;
-        Scene(() => { first = Sound("First", true); second = Sound("Second", true); });
+        Scene(() =>
+        {
+            first = Make<ActionPlaySound>("First");
+            first.audioClip = Clip(0.5f);
+            first.soundQueue = true;
+            first.audioSource = Make<AudioSource>("Speaker");
+            second = Sound("Second", true);
+        });
         Frames(1);
         Assert.Single(Object.FindObjectsOfType<SoundQueue>());
         first.Do();
