@@ -157,7 +157,7 @@ namespace UnityEngine
     /// <summary>Plays in real time: isPlaying holds from Play until the clip's length has passed.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip current;
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
@@ -166,6 +166,13 @@ namespace UnityEngine
         public float dopplerLevel = 1;
         bool playing;
         float startTime;
+
+        /// <summary>Setting a different clip stops the source.</summary>
+        public AudioClip clip
+        {
+            get { return current; }
+            set { if (value != current) playing = false; current = value; }
+        }
 
         public bool isPlaying
         {

@@ -60,13 +60,12 @@ public class UICenterOnChild : MonoBehaviour
 {
     public float springStrength = 8;
 
-    /// <summary>Springs the panel so that the target comes to the panel's centre.</summary>
+    /// <summary>Springs the panel so that the target comes to the panel's unscrolled centre.</summary>
     public void CenterOn(Transform target)
     {
         UIPanel panel = NGUITools.FindInParents<UIPanel>(gameObject);
         if (panel == null) return;
-        Vector3 offset = panel.cachedTransform.InverseTransformPoint(target.position);
-        SpringPanel.Begin(panel.cachedGameObject, panel.cachedTransform.localPosition - offset, springStrength);
+        SpringPanel.Begin(panel.cachedGameObject, -panel.cachedTransform.InverseTransformPoint(target.position), springStrength);
     }
 }
 

@@ -32,6 +32,10 @@ public class InputTests : SceneTest
         bookmark.Do();
         Frames(120);
         Assert.Equal(0, bookmark.bookmarkTransform.position.y, 2);
+        bookmark.bookmarkTransform = Child<UILabel>("Mark2", panel.transform, 4).transform;
+        bookmark.Do();
+        Frames(120);
+        Assert.Equal(0, bookmark.bookmarkTransform.position.y, 2);
 
         Object.Destroy(panel.GetComponent<UICenterOnChild>());
         Frames(1);

@@ -92,6 +92,16 @@ public class SoundTests : SceneTest
         stop.audioClip = play.audioClip;
         stop.Do();
         Assert.False(play.audioSource.isPlaying);
+
+        // A new clip on a busy source starts from its beginning.
+        play.Do();
+        Frames(15);
+        play.audioClip = Clip(0.5f);
+        play.Do();
+        Frames(20);
+        Assert.True(play.audioSource.isPlaying);
+        Frames(15);
+        Assert.False(play.audioSource.isPlaying);
     }
 
     [Fact]
