@@ -55,9 +55,7 @@ public class SoundTests : SceneTest
         ActionPlaySound first = null, second = null;
         Scene(() =>
         {
-            first = Make<ActionPlaySound>("First");
-            first.audioClip = Clip(0.5f);
-            first.soundQueue = true;
+            first = Sound("First", true);
             first.audioSource = Make<AudioSource>("Speaker");
             second = Sound("Second", true);
         });
