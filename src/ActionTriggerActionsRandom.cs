@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 /* Triggers a random amount of actions as specified in the numberOfActionsToTrigger.
  */
@@ -13,10 +14,11 @@ public class ActionTriggerActionsRandom : IAction
 	
 	public override void Do()
 	{
-		// The count is capped so the distinct draw can end; the field stays capped afterwards.
-		if (numberOfActionsToTrigger > actions.Length)
+		// The count is capped at the distinct actions so the draw can end; the field stays capped
+		// afterwards.
+		if (numberOfActionsToTrigger > actions.Distinct().Count())
 		{
-			numberOfActionsToTrigger = actions.Length;
+			numberOfActionsToTrigger = actions.Distinct().Count();
 		}
 		
 		int count = 0;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 //This event notifies the action based on a random number
 public class EventRandomAction : IEvent {
@@ -9,8 +10,8 @@ public class EventRandomAction : IEvent {
 	/// Clamps the count so the loop below can always find enough distinct actions.
 	/// </summary>
 	void Start() {
-		if(numberOfActionsToTrigger > actions.Length) {
-			numberOfActionsToTrigger = actions.Length;
+		if(numberOfActionsToTrigger > actions.Distinct().Count()) {
+			numberOfActionsToTrigger = actions.Distinct().Count();
 		}
 	}
 	
@@ -28,8 +29,7 @@ public class EventRandomAction : IEvent {
 		
 		//this while will cycle until all the required actions are triggered.
 		while(actionCounter < numberOfActionsToTrigger) {
-			// Duplicate entries in actions count as one, so the loop can spin forever if there are
-			// fewer distinct actions than the count.
+			// Duplicate entries in actions count as one; Start caps the count at the distinct ones.
 			IAction a = this.actions[UnityEngine.Random.Range(0, this.actions.Length)];
 			if(!executedList.Contains(a)) {
 				executedList.Add(a);

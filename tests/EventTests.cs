@@ -436,7 +436,7 @@ public class SavedValueAndCompositionTests : SceneTest
         Frames(1);
         Assert.Equal(3, System.Array.FindAll(picks, c => c.count == 1).Length);
         random.numberOfActionsToTrigger = 9;
-        random.actions = new IAction[] { picks[0], picks[1] };
+        random.actions = new IAction[] { picks[0], picks[1], picks[1] };
         random.Do();
         Frames(1);
         Assert.Equal(5, picks[0].count + picks[1].count + picks[2].count + picks[3].count);
@@ -454,7 +454,7 @@ public class SavedValueAndCompositionTests : SceneTest
         {
             random = Make<EventRandomAction>("Random");
             picks = Counters(random.gameObject, 2);
-            random.actions = picks;
+            random.actions = new IAction[] { picks[0], picks[1], picks[0] };
             random.numberOfActionsToTrigger = 5;
             chained = Make<EventTime0>("Chained");
             chained.enabled = false;
