@@ -33,7 +33,7 @@ public class ActionSetSpriteColorTag : IAction
 		else
 		{
 			// Smooth mode only starts the blend here; Update does the work.
-			lerping = true;	
+			lerping = gos.Length > 0;	
 			lerpTime = 0;
 		}
 	}

@@ -175,7 +175,7 @@ public class DragEventHandler : MonoBehaviour {
 
     void Update()
     {
-        if (mobile && !blocked)
+        if (mobile)
         {
             canDrag = true;
             // Without multiDragEnabled, a drag is refused while any other handler is already
@@ -201,7 +201,7 @@ public class DragEventHandler : MonoBehaviour {
                             case TouchPhase.Began:
                                 // Starts only when this collider is the one OverlapPoint returns,
                                 // so overlapping colliders can hide it.
-                                if (!dragging && myCollider2D == Physics2D.OverlapPoint(cam.ScreenToWorldPoint(t.position)))
+                                if (!dragging && !blocked && myCollider2D == Physics2D.OverlapPoint(cam.ScreenToWorldPoint(t.position)))
                                 {
                                     screenPoint = new Vector3(t.position.x, t.position.y, transform.position.z);
                                     offset = gameObject.transform.position - cam.ScreenToWorldPoint(new Vector3(t.position.x, t.position.y, screenPoint.z));
@@ -218,7 +218,7 @@ public class DragEventHandler : MonoBehaviour {
                                 }
                                 break;
                             case TouchPhase.Moved:
-                                if (dragging)
+                                if (dragging && !blocked)
                                 {
                                     if (t.fingerId == touchID)
                                     {
@@ -232,7 +232,7 @@ public class DragEventHandler : MonoBehaviour {
                             // Stationary also repositions the object, keeping it pinned to the
                             // finger even when the camera or offset changes.
                             case TouchPhase.Stationary:
-                                if (dragging)
+                                if (dragging && !blocked)
                                 {
                                     if (t.fingerId == touchID)
                                     {

@@ -12,6 +12,7 @@ public class TransitionLerp : Transition {
 		if(slideType == null) {
 			Debug.Log("TransitionLerp is missing slideType"); 
 			this.enabled = false;
+			return;
 		}
 
 		// The looked-up Origin is replaced at once, so the path is measured from world origin.
