@@ -16,9 +16,10 @@ public class ActionTriggerActionsRandom : IAction
 	{
 		// The count is capped at the distinct actions so the draw can end; the field stays capped
 		// afterwards.
-		if (numberOfActionsToTrigger > actions.Distinct().Count())
+		int distinctActions = actions.Distinct().Count();
+		if (numberOfActionsToTrigger > distinctActions)
 		{
-			numberOfActionsToTrigger = actions.Distinct().Count();
+			numberOfActionsToTrigger = distinctActions;
 		}
 		
 		int count = 0;

@@ -10,8 +10,9 @@ public class EventRandomAction : IEvent {
 	/// Clamps the count so the loop below can always find enough distinct actions.
 	/// </summary>
 	void Start() {
-		if(numberOfActionsToTrigger > actions.Distinct().Count()) {
-			numberOfActionsToTrigger = actions.Distinct().Count();
+		int distinctActions = actions.Distinct().Count();
+		if(numberOfActionsToTrigger > distinctActions) {
+			numberOfActionsToTrigger = distinctActions;
 		}
 	}
 	
