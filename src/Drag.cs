@@ -108,7 +108,7 @@ public class Drag : MonoBehaviour
 			foreach (IAction ac in actionsBegin)
 			{
 				// This check skips empty slots and destroyed actions.
-				if ((bool)ac)
+				if (ac)
 				{
 					ac.Trigger();
 				}
@@ -138,7 +138,7 @@ public class Drag : MonoBehaviour
 
 			foreach (IAction ac in actionsEnd)
 			{
-				if ((bool)ac)
+				if (ac)
 				{
 					ac.Trigger();
 				}
@@ -196,7 +196,7 @@ public class Drag : MonoBehaviour
 								
 								foreach (IAction ac in actionsBegin)
 								{
-									if ((bool)ac)
+									if (ac)
 									{
 										ac.Trigger();
 									}
@@ -239,7 +239,7 @@ public class Drag : MonoBehaviour
 								
 								foreach (IAction ac in actionsEnd)
 								{
-									if ((bool)ac)
+									if (ac)
 									{
 										ac.Trigger();
 									}
@@ -260,7 +260,7 @@ public class Drag : MonoBehaviour
 								
 								foreach (IAction ac in actionsEnd)
 								{
-									if ((bool)ac)
+									if (ac)
 									{
 										ac.Trigger();
 									}
